@@ -1,0 +1,37 @@
+using System;
+
+public class DvdRecorderJob : PostProcessing.PPQJob, System.IDisposable
+{
+    private unsafe IPostProcessingQueue.CJob* m_pJob;
+
+    public unsafe DvdRecorderJob(IPostProcessingQueue.CJob* pJob)
+    {
+        m_pJob = pJob;
+    }
+
+    private void Destructor()
+    {
+    }
+
+    public unsafe override IntPtr GetUnmanagedJob()
+    {
+        IntPtr result;
+        IntPtr intPtr = new IntPtr((void*)m_pJob);
+        result = intPtr;
+        return result;
+    }
+
+    protected virtual void Dispose(bool A_0)
+    {
+        if (A_0)
+        {
+            Destructor();
+        }
+    }
+
+    public sealed override void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+}

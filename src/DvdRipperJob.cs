@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
+{
+    private unsafe CUnmanagedDvdRipperJob* m_pJob;
+
+    private void Destructor()
+    {
+    }
+
+    public unsafe override IntPtr GetUnmanagedJob()
+    {
+        IntPtr result;
+        IntPtr intPtr = new IntPtr((void*)m_pJob);
+        result = intPtr;
+        return result;
+    }
+
+    public unsafe void Stop([MarshalAs(UnmanagedType.U1)] bool wasCancelled)
+    {
+        if (m_pJob != null)
+        {
+            Module1.pd(m_pJob, wasCancelled);
+        }
+        GC.KeepAlive(this);
+    }
+
+    public unsafe void UpdateProgress(int percentDone)
+    {
+        if (m_pJob != null)
+        {
+            Module1.pe(m_pJob, percentDone);
+        }
+        GC.KeepAlive(this);
+    }
+
+    protected virtual void Dispose(bool A_0)
+    {
+        if (A_0)
+        {
+            Destructor();
+        }
+    }
+
+    public sealed override void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.InteropServices;
+using DVDRip;
+
+public partial class DvdRipperWrapper : IManagedDvdRipper, IDisposable
+{
+    private unsafe RSDvdRipper.CDvdRipper* m_pDvdRipper;
+
+    private ManagedInterfaces.IFeaturesValidator featuresValidator;
+
+    private void VirtualDestructor()
+    {
+        Destructor();
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public virtual bool IsSupportedByLicense()
+    {
+        bool result = featuresValidator.isFeatureAllowed(ManagedInterfaces.EnumTormeraFeatures.eDVDRipperFeature, true);
+        return result;
+    }
+
+    public virtual unsafe uint GetChapterDuration(int title, int chapter)
+    {
+        uint num = Module1.vd(m_pDvdRipper, title, chapter);
+        GC.KeepAlive(this);
+        uint result = num;
+        return result;
+    }
+
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+        if (A_0)
+        {
+            VirtualDestructor();
+        }
+        else
+        {
+            Destructor();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+}
