@@ -5,6 +5,11 @@ public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
 {
     private unsafe CUnmanagedDvdRipperJob* m_pJob;
 
+    public unsafe DvdRipperJob(CUnmanagedDvdRipperJob* pJob)
+    {
+        m_pJob = pJob;
+    }
+
     private void Destructor()
     {
     }

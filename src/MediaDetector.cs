@@ -7,13 +7,57 @@ public class MediaDetector : IMediaDetector, IDisposable
 {
     private MediaDetectorListeners m_listeners;
 
+    private IList<DriveInfo> m_insertedMedia;
+
+    private System.Threading.Timer m_timer;
+
     public MediaDetector()
     {
         m_listeners = new MediaDetectorListeners();
+        m_insertedMedia = getInsertedMediaList(DriveType.CDRom);
+        m_timer = new System.Threading.Timer(new System.Threading.TimerCallback(onTimer), null, 1000, 1000);
     }
 
     private void Destructor()
     {
+        m_timer.Dispose();
+    }
+
+    private void onTimer(object state)
+    {
+        IList<DriveInfo> list = getInsertedMediaList(DriveType.CDRom);
+        notifyChanges(m_insertedMedia, list);
+        m_insertedMedia = list;
+    }
+
+    internal void notifyChanges(IList<DriveInfo> lastList, IList<DriveInfo> newList)
+    {
+        foreach (DriveInfo driveInfo in newList)
+        {
+            if (!containsDrive(lastList, driveInfo.Name))
+            {
+                m_listeners.notifyMediaInserted(driveInfo.Name, driveInfo.VolumeLabel);
+            }
+        }
+        foreach (DriveInfo driveInfo in lastList)
+        {
+            if (!containsDrive(newList, driveInfo.Name))
+            {
+                m_listeners.notifyMediaRemoved(driveInfo.Name);
+            }
+        }
+    }
+
+    private static bool containsDrive(IList<DriveInfo> list, string name)
+    {
+        foreach (DriveInfo driveInfo in list)
+        {
+            if (driveInfo.Name == name)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     private void VirtualDestructor()

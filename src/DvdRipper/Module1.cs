@@ -11,7 +11,7 @@ using System.Runtime.Versioning;
 using Microsoft.Win32.SafeHandles;
 using ManagedInterfaces;
 using AudialsItems;
-using AudialsComponents;
+using CrtImplementationDetails = ModuleSupport;
 using MediaManager;
 using MediaManager.Tagging;
 
@@ -53,18 +53,18 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     public static extern unsafe void* EncodePointer( void* _Ptr );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void __std_exception_destroy( __std_exception_data* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void __std_exception_copy( __std_exception_data* p0,
                                                              __std_exception_data* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uh( ATL.CStringW* p0, char* p1 );
@@ -77,43 +77,43 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void delete( void* p0, uint p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uj( ATL.CStringW* p0, char* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uh( ATL.CStringW* p0, ATL.CStringW* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringT* uk( ATL.CStringT* p0,
                                                     ATL.IAtlStringMgr* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.IAtlStringMgr* AfxGetStringManager();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void ul( ATL.CStringT* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void um( ATL.CStringW* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int MessageBoxW( HWND__* p0, char* p1, char* p2, uint p3 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int un( ATL.CStringW* p0, uint p1 );
@@ -123,7 +123,7 @@ internal partial class Module1
     [ return: MarshalAs( UnmanagedType.U1 ) ]
     internal static extern bool isWinXP();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void uo( AFX_MAINTAIN_STATE2* p0 );
@@ -132,66 +132,69 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe AFX_MODULE_STATE* AfxGetStaticModuleState();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe AFX_MAINTAIN_STATE2* up( AFX_MAINTAIN_STATE2* p0,
                                                            AFX_MODULE_STATE* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void _CxxThrowException( void* p0, _s__ThrowInfo* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void* @new( uint p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void _invalid_parameter_noinfo_noreturn();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe char* uq( ATL.CStringT* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uh( ATL.CStringW* p0 );
 
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void ur( RSConfig* p0 );
 
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void us( RSConfig* p0 );
 
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void ut( RSConfig* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uu( ATL.CStringW* p0, ATL.CStringT* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.IAtlStringMgr* uv( ATL.CStringW* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uh( ATL.CStringW* p0,
                                                     ATL.IAtlStringMgr* p1 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void uw( ATL.CStringT* p0,
@@ -204,7 +207,7 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void ux( CAudioStream* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int uy( char* p0 );
@@ -230,22 +233,24 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* vc( ATL.CStringW* p0 );
 
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe uint vd( RSDvdRipper.CDvdRipper* p0, int p1, int p2 );
 
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe RSDvdRipper.CDvdRipper* ve( RSDvdRipper.CDvdRipper* p0,
                                                               ATL.CStringW* p1,
                                                               ATL.CStringW* p2 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int vf( ATL.CStringT* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int GetVolumeInformationW( char* p0,
@@ -257,12 +262,12 @@ internal partial class Module1
                                                             char* p6,
                                                             uint p7 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void vh( ATL.CStringT* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe ATL.CStringW* uj( ATL.CStringW* p0, ATL.CStringW* p1 );
@@ -279,22 +284,22 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void vk( ATL.CAtlComModule* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void free( void* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void AfxThrowMemoryException();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void AfxThrowOleException( int p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     [ return: MarshalAs( UnmanagedType.U1 ) ]
@@ -303,7 +308,7 @@ internal partial class Module1
                                            [ MarshalAs( UnmanagedType.U1 ) ] bool p2,
                                            PRIORITY p3 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern int AfxIsModuleDll();
@@ -314,7 +319,7 @@ internal partial class Module1
                                                        uint p1,
                                                        void* p2 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe HINSTANCE__* AfxGetInstanceHandleHelper();
@@ -324,22 +329,22 @@ internal partial class Module1
     internal static extern unsafe int RawDllMain( HINSTANCE__* p0,
                                                   uint p1,
                                                   void* p2 );
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe int __FrameUnwindFilter( _EXCEPTION_POINTERS* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void** __current_exception_context();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void terminate();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void** __current_exception();
@@ -348,17 +353,17 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void* _getFiberPtrId();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void _cexit();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.StdCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void Sleep( uint p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern void abort();
@@ -384,12 +389,12 @@ internal partial class Module1
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe char* GetAppDir();
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe void vm( BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0 );
 
-    [ DllImport( "", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     internal static extern unsafe BelsaTra.BaseServices.log4NetNativeWrapper.Log* vn( BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0,
@@ -475,7 +480,7 @@ internal partial class Module1
     internal static unsafe ManagedAudialsItemState kp( gcroot_ManagedAudialsItemState* t )
     {
         ManagedAudialsItemState @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = ( ManagedAudialsItemState ) @if.Target;
 
@@ -486,7 +491,7 @@ internal partial class Module1
     internal static unsafe ManagedAudialsItemState kq( gcroot_ManagedAudialsItemState* t )
     {
         ManagedAudialsItemState @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = ( ManagedAudialsItemState ) @if.Target;
 
@@ -499,7 +504,7 @@ internal partial class Module1
                                                                ManagedAudialsItemState t )
     {
         gcroot_ManagedAudialsItemState* by;
-        nint @if = new nint( *(int*) @as );
+        nint @if = new IntPtr( *(int*) @as );
         GCHandle @in = ( GCHandle ) @if;
         @in.Target = t;
         by = @as;
@@ -511,7 +516,7 @@ internal partial class Module1
     [ DebuggerStepThrough() ]
     internal static unsafe void ks( gcroot_ManagedAudialsItemState* t )
     {
-        nint by = new nint( *(int*) t );
+        nint by = new IntPtr( *(int*) t );
         GCHandle @do = ( GCHandle ) by;
         @do.Free();
         *(int*) t = 0;
@@ -641,7 +646,7 @@ internal partial class Module1
         nint we;
         gcroot_Object* wf = ( gcroot_Object* ) ( ( nint ) t + 52 );
         @in = my( ( gcroot_Object* ) ( ( nint ) A_0 + 52 ) );
-        we = new nint( *(int*) wf );
+        we = new IntPtr( *(int*) wf );
 
         System.Runtime.InteropServices.GCHandle wg, wh;
         System.Runtime.InteropServices.GCHandle wi = ( System.Runtime.InteropServices.GCHandle ) we;
@@ -680,12 +685,12 @@ internal partial class Module1
         *(int*) ( ( nint ) t + 200 ) = *(int*) ( ( nint ) A_0 + 200 );
         wd = ( gcroot_String* ) ( ( nint ) t + 204 );
         @if = mx( ( gcroot_String* ) ( ( nint ) A_0 + 204 ) );
-        wc = new nint( *(int*) wd );
+        wc = new IntPtr( *(int*) wd );
         wh = ( System.Runtime.InteropServices.GCHandle ) wc;
         wh.Target = @if;
         @or = ( gcroot_TagsCollection* ) ( ( nint ) t + 208 );
         @do = mw( ( gcroot_TagsCollection* ) ( ( nint ) A_0 + 208 ) );
-        on = new nint( *(int*) @or );
+        on = new IntPtr( *(int*) @or );
         wg = ( System.Runtime.InteropServices.GCHandle ) on;
         wg.Target = @do;
         mm( ( std.vector* ) ( ( nint ) t + 212 ), ( std.vector* ) ( ( nint ) A_0 + 212 ) );
@@ -782,7 +787,7 @@ internal partial class Module1
     [ SecurityCritical() ]
     internal static unsafe void mo( gcroot_TagsCollection* t )
     {
-        nint by = new nint( *(int*) t );
+        nint by = new IntPtr( *(int*) t );
         GCHandle @do = ( GCHandle ) by;
         @do.Free();
         *(int*) t = 0;
@@ -803,7 +808,7 @@ internal partial class Module1
     [ DebuggerStepThrough() ]
     internal static unsafe void mq( gcroot_String* t )
     {
-        nint @as = new nint( *(int*) t );
+        nint @as = new IntPtr( *(int*) t );
         GCHandle by = ( GCHandle ) @as;
         by.Free();
         *(int*) t = 0;
@@ -823,7 +828,7 @@ internal partial class Module1
     [ SecurityCritical() ]
     internal static unsafe void ms( gcroot_Object* t )
     {
-        nint @as = new nint( *(int*) t );
+        nint @as = new IntPtr( *(int*) t );
         GCHandle by = ( GCHandle ) @as;
         by.Free();
         *(int*) t = 0;
@@ -843,7 +848,7 @@ internal partial class Module1
     internal static unsafe TagsCollection mw( gcroot_TagsCollection* t )
     {
         TagsCollection @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = ( TagsCollection ) @if.Target;
 
@@ -854,7 +859,7 @@ internal partial class Module1
     internal static unsafe string mx( gcroot_String* t )
     {
         string @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = ( string ) @if.Target;
 
@@ -865,7 +870,7 @@ internal partial class Module1
     internal static unsafe object my( gcroot_Object* t )
     {
         object @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = @if.Target;
 
@@ -1098,7 +1103,7 @@ internal partial class Module1
     internal static unsafe DvdRecorderWrapper op( gcroot_DvdRecorderWrapper* t )
     {
         DvdRecorderWrapper @as;
-        nint @do = new nint( *(int*) t );
+        nint @do = new IntPtr( *(int*) t );
         GCHandle @if = ( GCHandle ) @do;
         @as = ( DvdRecorderWrapper ) @if.Target;
 
@@ -1109,7 +1114,7 @@ internal partial class Module1
     [ DebuggerStepThrough() ]
     internal static unsafe void oq( gcroot_DvdRecorderWrapper* t )
     {
-        nint by = new nint( *(int*) t );
+        nint by = new IntPtr( *(int*) t );
         GCHandle @do = ( GCHandle ) by;
         @do.Free();
         *(int*) t = 0;
@@ -1495,7 +1500,7 @@ internal partial class Module1
     internal static unsafe gcroot_String*
         rc( gcroot_String* @as, string t )
     {
-        nint @do = new nint( *(int*) @as );
+        nint @do = new IntPtr( *(int*) @as );
         GCHandle @if = ( GCHandle ) @do;
         @if.Target = t;
 
@@ -1508,7 +1513,7 @@ internal partial class Module1
     {
         if ( ga != null )
         {
-            nint t = new nint( ga );
+            nint t = new IntPtr( ga );
 
             return ( ValueType ) ( GCHandle.FromIntPtr( t ) );
         ; }
@@ -1681,8 +1686,8 @@ internal partial class Module1
                             @or = 2048;
                         ; }
 
-                        wh = new nint( ( int ) ( @if + @or ) );
-                        wg = new nint( ( void* ) @as );
+                        wh = new IntPtr( ( int ) ( @if + @or ) );
+                        wg = new IntPtr( ( void* ) @as );
                         on = System.Runtime.InteropServices.Marshal.ReAllocHGlobal( wg, wh );
 
                         System.IntPtr wk;
@@ -1707,8 +1712,8 @@ internal partial class Module1
                     }
                     catch ( OutOfMemoryException )
                     {
-                        wf = new nint( *(int*) __pexit_list_size * 4 + 8 );
-                        we = new nint( ( void* ) @as );
+                        wf = new IntPtr( *(int*) __pexit_list_size * 4 + 8 );
+                        we = new IntPtr( ( void* ) @as );
                         @in = System.Runtime.InteropServices.Marshal.ReAllocHGlobal( we, wf );
 
                         wj = @in;

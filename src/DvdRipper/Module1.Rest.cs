@@ -1,0 +1,255 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Runtime.CompilerServices;
+using System.Diagnostics;
+
+// The rest of Module1: the members its other part calls.
+internal partial class Module1
+{
+    [ FixedAddressValueType() ] internal static bool fh;
+
+    [ FixedAddressValueType() ] internal static bool fo;
+
+    [ FixedAddressValueType() ] internal static bool ff;
+
+    [ FixedAddressValueType() ] internal static bool fl;
+
+    [ FixedAddressValueType() ] internal static int fi;
+
+    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* fy;
+
+    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* gc;
+
+    [ FixedAddressValueType() ] internal static uint fz;
+
+    [ FixedAddressValueType() ] internal static uint __scrt_native_dllmain_reason;
+
+    [ FixedAddressValueType() ] internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void um( ATL.NativeObject* p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void le( int p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void lg();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void mv( std.vector* p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void nc( std.allocator* p0, std._List_node* p1 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void pk( std.__non_rtti_object* p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void pl( std.bad_alloc* p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern bool qb();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern bool qc();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void qf();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void qt( ModuleSupport.LanguageSupport* p0 );
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void qw();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void nn();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void _app_exit_callback();
+
+    [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern void _exit_callback();
+
+    [ SecurityCritical() ]
+    internal static unsafe int _atexit_m( delegate*<void> func )
+    {
+        fixed ( uint* @as = &fz )
+        fixed ( delegate*<void>** by = &gc, @do = &fy )
+        {
+            return _atexit_helper( func, @as, by, @do );
+        }
+    }
+
+    [ DebuggerStepThrough() ]
+    [ SecurityCritical() ]
+    internal static unsafe void rf( object value )
+    {
+        ga = GCHandle.ToIntPtr( GCHandle.Alloc( value ) ).ToPointer();
+    }
+
+    [ DebuggerStepThrough() ]
+    [ SecurityCritical() ]
+    internal static object rg()
+    {
+        ValueType t = rd();
+
+        return t == null ? null : ( ( GCHandle ) t ).Target;
+    }
+
+    [ DebuggerStepThrough() ]
+    [ SecurityCritical() ]
+    internal static unsafe void rh()
+    {
+        ValueType t = rd();
+
+        if ( t != null )
+        {
+            ( ( GCHandle ) t ).Free();
+            ga = null;
+        ; }
+    }
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void vg( RSDvdRipper.CDvdRipper* p0 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern unsafe bool nt( CUnmanagedDvdRecorder* p0 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern unsafe bool nv( CUnmanagedDvdRecorder* p0, [ MarshalAs( UnmanagedType.U1 ) ] bool p1 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern unsafe bool nw( CUnmanagedDvdRecorder* p0 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    [ return: MarshalAs( UnmanagedType.U1 ) ]
+    internal static extern unsafe bool nx( CUnmanagedDvdRecorder* p0 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe double ny( CUnmanagedDvdRecorder* p0 );
+
+    [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
+    [ MethodImpl( MethodImplOptions.Unmanaged ) ]
+    [ SuppressUnmanagedCodeSecurity() ]
+    internal static extern unsafe void RegisterDvdRecorder( ITormeraManager* p0,
+                                                            CUnmanagedDvdRecorder* p1,
+                                                            CDvdRecorderTormeraItem* p2 );
+
+    internal static unsafe void lz( CUnmanagedDvdRecorderJob* t )
+    {
+        lw( t, 0 );
+        *(sbyte*) ( ( nint ) t + 40 ) = 0;
+        md( t, false );
+    }
+
+    internal static unsafe void ma( CUnmanagedDvdRecorderJob* t,
+                                    IPostProcessingQueue.PPInputFile* jobResult )
+    {
+        mb( ( IPostProcessingQueue.PPInputFile* ) ( ( nint ) t + 48 ), jobResult );
+    }
+
+    internal static unsafe void nb( std._Container_base0_* t, std._Container_base0_* A_0 )
+    {
+        *(int*) t = *(int*) A_0;
+        *(int*) ( ( nint ) t + 4 ) = *(int*) ( ( nint ) A_0 + 4 );
+    }
+
+    internal static unsafe void na( std._Container_base12_* t, std._Container_base12_* A_0 )
+    {
+        nb( ( std._Container_base0_* ) t, ( std._Container_base0_* ) A_0 );
+    }
+
+    internal static unsafe void mm( std.vector* t, std.vector* A_0 )
+    {
+        nb( ( std._Container_base0_* ) t, ( std._Container_base0_* ) A_0 );
+    }
+
+    internal static unsafe void oj( CUnmanagedDvdRecorder* t )
+    {
+        op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnBeginTrackProgress();
+    }
+
+    internal static unsafe void pd( CUnmanagedDvdRipperJob* t,
+                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCancelled )
+    {
+        *(sbyte*) ( ( nint ) t + 40 ) = 1;
+        *(bool*) ( ( nint ) t + 41 ) = wasCancelled;
+    }
+
+    internal unsafe delegate void RecorderEvent( CUnmanagedDvdRecorder* t );
+
+    internal unsafe delegate void RecorderSessionEvent( CUnmanagedDvdRecorder* t, int sessionId );
+
+    internal unsafe delegate void RecorderStopEvent( CUnmanagedDvdRecorder* t,
+                                                     [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled );
+
+    internal unsafe delegate void RecorderFinishEvent( CUnmanagedDvdRecorder* t,
+                                                       [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled,
+                                                       [ MarshalAs( UnmanagedType.U1 ) ] bool isDamaged );
+
+    internal unsafe delegate void RecorderJobResultEvent( CUnmanagedDvdRecorder* t,
+                                                          IPostProcessingQueue.PPInputFile* fileInfo );
+
+    // CUnmanagedDvdRecorder's virtual functions, in the order of its vtable, through which the engine calls them.
+    internal static readonly unsafe Delegate[] CUnmanagedDvdRecorderVirtuals = new Delegate[]
+    {
+        new RecorderSessionEvent( nz ), new RecorderEvent( oa ), new RecorderEvent( ob ),
+        new RecorderStopEvent( oc ), new RecorderEvent( od ), new RecorderFinishEvent( oe ),
+        new RecorderEvent( of ), new RecorderEvent( og ), new RecorderEvent( oj ),
+        new RecorderFinishEvent( ok ), new RecorderEvent( om ), new RecorderJobResultEvent( oo )
+    };
+
+    [ FixedAddressValueType() ] internal static unsafe IntPtr* CUnmanagedDvdRecorderVtable;
+
+    internal static unsafe IntPtr* GetCUnmanagedDvdRecorderVtable()
+    {
+        if ( CUnmanagedDvdRecorderVtable == null )
+        {
+            IntPtr* t = ( IntPtr* ) @new( ( uint ) ( CUnmanagedDvdRecorderVirtuals.Length * IntPtr.Size ) );
+
+            for ( int @as = 0; @as < CUnmanagedDvdRecorderVirtuals.Length; @as = @as + 1 )
+            {
+                t[ @as ] = Marshal.GetFunctionPointerForDelegate( CUnmanagedDvdRecorderVirtuals[ @as ] );
+            }
+
+            CUnmanagedDvdRecorderVtable = t;
+        ; }
+
+        return CUnmanagedDvdRecorderVtable;
+    }
+}

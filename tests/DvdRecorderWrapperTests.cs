@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using DVDRip;
+using ManagedInterfaces;
+using PostProcessing;
+using Xunit;
+using Event = ManagedInterfaces.TormeraManager.RecorderEvent;
+
+public unsafe class DvdRecorderWrapperTests : IDisposable
+{
+    internal class Listener : IDvdRecorderListener
+    {
+        public readonly List<string> Heard = new List<string>();
+        public void OnStartConfiguration() { Heard.Add("StartConfiguration"); }
+        public void OnStopConfiguration(bool wasCanceled) { Heard.Add($"StopConfiguration {wasCanceled}"); }
+        public void OnStartRecording() { Heard.Add("StartRecording"); }
+        public void OnFinishedRecording(bool wasCanceled, bool isDamaged) { Heard.Add($"FinishedRecording {wasCanceled} {isDamaged}"); }
+        public void OnStartPostProcessing() { Heard.Add("StartPostProcessing"); }
+        public void OnFinishedPostProcessing() { Heard.Add("FinishedPostProcessing"); }
+        public void OnBeginTrackProgress() { Heard.Add("BeginTrackProgress"); }
+        public void OnEndTrackProgress(bool wasCanceled, bool isDamaged) { Heard.Add($"EndTrackProgress {wasCanceled} {isDamaged}"); }
+    }
+
+    private readonly TormeraManager manager = new TormeraManager();
+    private readonly DvdRecorderWrapper recorder;
+    private readonly Listener listener = new Listener();
+
+    public DvdRecorderWrapperTests()
+    {
+        recorder = new DvdRecorderWrapper((ITormeraManager*)manager.Handle, new FeaturesValidator(), new PostProcessingQueue());
+        recorder.AddListener(listener);
+    }
+
+    public void Dispose()
+    {
+        recorder.Dispose();
+        manager.Dispose();
+    }
+
+    [Fact]
+    public void TheEnginesEventsReachTheListenersThroughTheNativeRecorder()
+    {
+        manager.Raise(Event.BeginSession, 7);
+        manager.Raise(Event.StartConfiguration);
+        manager.Raise(Event.StopConfiguration, 1);
+        manager.Raise(Event.StartRecording);
+        manager.Raise(Event.FinishedRecording, 0, 1);
+        manager.Raise(Event.StartPostProcessing);
+        manager.Raise(Event.FinishedPostProcessing);
+        manager.Raise(Event.EndSession);
+
+        Assert.Equal(new[] { "StartConfiguration", "StopConfiguration True", "StartRecording", "FinishedRecording False True",
+                             "StartPostProcessing", "FinishedPostProcessing" }, listener.Heard);
+    }
+
+    [Fact]
+    public void IsTrackInProgressFollowsATracksBeginAndEnd()
+    {
+        manager.Raise(Event.BeginTrackProgress);
+        bool inTrack = recorder.IsTrackInProgress();
+        manager.Raise(Event.EndTrackProgress, 1, 0);
+
+        Assert.True(inTrack);
+        Assert.False(recorder.IsTrackInProgress());
+        Assert.Equal(new[] { "BeginTrackProgress", "EndTrackProgress True False" }, listener.Heard);
+    }
+
+    [Fact]
+    public void AStoredJobResultReadsBackWithItsPath()
+    {
+        IntPtr stored = TormeraManager.NewJobResult("/media/recorded/track 1.vob");
+        IntPtr readBack = TormeraManager.NewJobResult("");
+
+        manager.Raise(Event.SetJobResult, p: stored);
+        Module1.mf((CUnmanagedDvdRecorderJob*)manager.RecordingItem, (IPostProcessingQueue.PPInputFile*)readBack);
+
+        Assert.Equal("/media/recorded/track 1.vob", TormeraManager.JobResultPath(readBack));
+    }
+
+    [Fact]
+    public void ResettingTheTrackStatusClearsTheItemsTrack()
+    {
+        var item = (CUnmanagedDvdRecorderJob*)manager.RecordingItem;
+        Module1.lw(item, 5000);
+        Module1.mg(item);
+        Module1.mj(item);
+
+        manager.Raise(Event.ResetTrackStatus);
+
+        Assert.Equal(new byte[] { 0, 0, 0 }, new[] { *(byte*)((nint)item + 28), *(byte*)((nint)item + 40), *(byte*)((nint)item + 41) });
+    }
+
+    [Fact]
+    public void StateComesFromTheRecordingAndStopCancelsIt()
+    {
+        bool stoppedIdle = recorder.Stop(false);
+        manager.StartRecording();
+        manager.SetProgress(37.5);
+        bool running = recorder.IsRunning();
+        double progress = recorder.GetProgressInPercent();
+
+        Assert.True(recorder.IsAvailable());
+        Assert.False(stoppedIdle);
+        Assert.True(running);
+        Assert.Equal(37.5, progress);
+        Assert.True(recorder.Stop(true));
+        Assert.False(recorder.IsRunning());
+        Assert.True(recorder.WasCanceled());
+    }
+
+    [Fact]
+    public void ARemovedListenerHearsNothing()
+    {
+        recorder.RemoveListener(listener);
+
+        manager.Raise(Event.StartRecording);
+        manager.Raise(Event.BeginTrackProgress);
+
+        Assert.Empty(listener.Heard);
+    }
+}
