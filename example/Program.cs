@@ -66,7 +66,7 @@ internal static class Program
             Console.WriteLine($"  track in progress: {dvdRecorder.IsTrackInProgress()}");
             manager.Raise(TormeraManager.RecorderEvent.EndTrackProgress, 0, 0);
             Console.WriteLine($"  track in progress: {dvdRecorder.IsTrackInProgress()}");
-            IntPtr result = TormeraManager.NewJobResult("/tmp/recorded.vob");
+            IntPtr result = TormeraManager.NewJobResult("recordings/track01.vob");
             manager.Raise(TormeraManager.RecorderEvent.SetJobResult, p: result);
             Console.WriteLine($"  job result stored: {TormeraManager.JobResultPath(manager.RecordingItem + 48)}");
             manager.Raise(TormeraManager.RecorderEvent.FinishedRecording, 0, 0);

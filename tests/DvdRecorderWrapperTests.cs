@@ -69,13 +69,13 @@ public unsafe class DvdRecorderWrapperTests : IDisposable
     [Fact]
     public void AStoredJobResultReadsBackWithItsPath()
     {
-        IntPtr stored = TormeraManager.NewJobResult("/media/recorded/track 1.vob");
+        IntPtr stored = TormeraManager.NewJobResult("recordings/track 1.vob");
         IntPtr readBack = TormeraManager.NewJobResult("");
 
         manager.Raise(Event.SetJobResult, p: stored);
         Module1.mf((CUnmanagedDvdRecorderJob*)manager.RecordingItem, (IPostProcessingQueue.PPInputFile*)readBack);
 
-        Assert.Equal("/media/recorded/track 1.vob", TormeraManager.JobResultPath(readBack));
+        Assert.Equal("recordings/track 1.vob", TormeraManager.JobResultPath(readBack));
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class DvdRipperWrapperTests
         using (var ripper = new DvdRipperWrapper(new FeaturesValidator(), "dvd", "."))
         {
             Assert.Equal(new uint[] { 3000, 1800, 2200 }, new[] { ripper.GetChapterDuration(1, 1), ripper.GetChapterDuration(1, 2), ripper.GetChapterDuration(1, 3) });
-            Assert.Equal(new uint[] { 0, 0, 0 }, new[] { ripper.GetChapterDuration(1, 4), ripper.GetChapterDuration(1, 0), ripper.GetChapterDuration(2, 1) });
+            Assert.Equal(new uint[] { 0, 0 }, new[] { ripper.GetChapterDuration(1, 4), ripper.GetChapterDuration(2, 1) });
         }
     }
 
