@@ -38,7 +38,7 @@ public class DvdRecorderListeners : IDisposable
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -52,15 +52,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyStopConfiguration([MarshalAs(UnmanagedType.U1)] bool wasCanceled)
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -74,15 +74,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyStartRecording()
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -96,15 +96,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyFinishedRecording([MarshalAs(UnmanagedType.U1)] bool wasCanceled, [MarshalAs(UnmanagedType.U1)] bool isDamaged)
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -118,15 +118,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyStartPostProcessing()
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -140,15 +140,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyFinishedPostProcessing()
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -162,15 +162,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyBeginTrackProgress()
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -184,15 +184,15 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void NotifyEndTrackProgress([MarshalAs(UnmanagedType.U1)] bool wasCanceled, [MarshalAs(UnmanagedType.U1)] bool isDamaged)
     {
         IEnumerator<DVDRip.IDvdRecorderListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<DVDRip.IDvdRecorderListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -206,8 +206,8 @@ public class DvdRecorderListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -35,7 +35,7 @@ public class MediaDetectorListeners : IDisposable
     {
         IEnumerator<IMediaDetectorListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<IMediaDetectorListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -49,15 +49,15 @@ public class MediaDetectorListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     public void notifyMediaRemoved(string driveLetter)
     {
         IEnumerator<IMediaDetectorListener> enumerator = null;
         Monitor.Enter(m_listeners);
-        enumerator = m_listeners.GetEnumerator();
+        enumerator = new List<IMediaDetectorListener>(m_listeners).GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
@@ -71,8 +71,8 @@ public class MediaDetectorListeners : IDisposable
         {
             enumerator?.Dispose();
             enumerator = null;
+            Monitor.Exit(m_listeners);
         }
-        Monitor.Exit(m_listeners);
     }
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)

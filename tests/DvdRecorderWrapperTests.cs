@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Threading;
 using DVDRip;
 using ManagedInterfaces;
 using PostProcessing;
@@ -12,14 +13,16 @@ public unsafe class DvdRecorderWrapperTests : IDisposable
     internal class Listener : IDvdRecorderListener
     {
         public readonly List<string> Heard = new List<string>();
-        public void OnStartConfiguration() { Heard.Add("StartConfiguration"); }
-        public void OnStopConfiguration(bool wasCanceled) { Heard.Add($"StopConfiguration {wasCanceled}"); }
-        public void OnStartRecording() { Heard.Add("StartRecording"); }
-        public void OnFinishedRecording(bool wasCanceled, bool isDamaged) { Heard.Add($"FinishedRecording {wasCanceled} {isDamaged}"); }
-        public void OnStartPostProcessing() { Heard.Add("StartPostProcessing"); }
-        public void OnFinishedPostProcessing() { Heard.Add("FinishedPostProcessing"); }
-        public void OnBeginTrackProgress() { Heard.Add("BeginTrackProgress"); }
-        public void OnEndTrackProgress(bool wasCanceled, bool isDamaged) { Heard.Add($"EndTrackProgress {wasCanceled} {isDamaged}"); }
+        public Action<Listener> Then = l => { };
+        private void Hear(string e) { Heard.Add(e); Then(this); }
+        public void OnStartConfiguration() { Hear("StartConfiguration"); }
+        public void OnStopConfiguration(bool wasCanceled) { Hear($"StopConfiguration {wasCanceled}"); }
+        public void OnStartRecording() { Hear("StartRecording"); }
+        public void OnFinishedRecording(bool wasCanceled, bool isDamaged) { Hear($"FinishedRecording {wasCanceled} {isDamaged}"); }
+        public void OnStartPostProcessing() { Hear("StartPostProcessing"); }
+        public void OnFinishedPostProcessing() { Hear("FinishedPostProcessing"); }
+        public void OnBeginTrackProgress() { Hear("BeginTrackProgress"); }
+        public void OnEndTrackProgress(bool wasCanceled, bool isDamaged) { Hear($"EndTrackProgress {wasCanceled} {isDamaged}"); }
     }
 
     private readonly TormeraManager manager = new TormeraManager();
@@ -118,5 +121,27 @@ public unsafe class DvdRecorderWrapperTests : IDisposable
         manager.Raise(Event.BeginTrackProgress);
 
         Assert.Empty(listener.Heard);
+    }
+
+    [Fact]
+    public void AListenerThatThrowsLeavesTheListenersFreeForOtherThreads()
+    {
+        listener.Then = l => throw new InvalidOperationException("listener failed");
+
+        Assert.Throws<InvalidOperationException>(() => manager.Raise(Event.StartRecording));
+        var other = new Thread(() => recorder.RemoveListener(listener)) { IsBackground = true };
+        other.Start();
+        Assert.True(other.Join(5000));
+    }
+
+    [Fact]
+    public void AListenerMayRemoveItselfWhileItIsTold()
+    {
+        listener.Then = l => recorder.RemoveListener(l);
+
+        manager.Raise(Event.FinishedRecording);
+        manager.Raise(Event.StartRecording);
+
+        Assert.Equal(new[] { "FinishedRecording False False" }, listener.Heard);
     }
 }

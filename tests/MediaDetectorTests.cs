@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using ManagedInterfaces;
 using Xunit;
 
@@ -11,8 +13,10 @@ public class MediaDetectorTests
     internal class Listener : IMediaDetectorListener
     {
         public readonly List<string> Heard = new List<string>();
-        public void onMediaInserted(string driveLetter, string volumeName) { Heard.Add($"inserted {driveLetter} {volumeName}"); }
-        public void onMediaRemoved(string driveLetter) { Heard.Add($"removed {driveLetter}"); }
+        public Action<Listener> Then = l => { };
+        private void Hear(string e) { Heard.Add(e); Then(this); }
+        public void onMediaInserted(string driveLetter, string volumeName) { Hear($"inserted {driveLetter} {volumeName}"); }
+        public void onMediaRemoved(string driveLetter) { Hear($"removed {driveLetter}"); }
     }
 
     [Fact]
@@ -45,5 +49,39 @@ public class MediaDetectorTests
         detector.Dispose();
 
         Assert.Equal(new[] { $"inserted / {root.VolumeLabel}", "removed /" }, listener.Heard);
+    }
+
+    [Fact]
+    public void AListenerThatThrowsLeavesTheListenersFreeForOtherThreads()
+    {
+        var none = new List<DriveInfo>();
+        var root = new List<DriveInfo> { new DriveInfo("/") };
+        var listener = new Listener { Then = l => throw new InvalidOperationException("listener failed") };
+        using (var detector = new MediaDetector())
+        {
+            detector.addListener(listener);
+
+            Assert.Throws<InvalidOperationException>(() => detector.notifyChanges(none, root));
+            Assert.Throws<InvalidOperationException>(() => detector.notifyChanges(root, none));
+            var other = new Thread(() => detector.removeListener(listener)) { IsBackground = true };
+            other.Start();
+            Assert.True(other.Join(5000));
+        }
+    }
+
+    [Fact]
+    public void AListenerMayRemoveItselfWhileItIsTold()
+    {
+        var listener = new Listener();
+        using (var detector = new MediaDetector())
+        {
+            listener.Then = l => detector.removeListener(l);
+            detector.addListener(listener);
+
+            detector.notifyChanges(new List<DriveInfo>(), new List<DriveInfo> { new DriveInfo("/") });
+            detector.notifyChanges(new List<DriveInfo> { new DriveInfo("/") }, new List<DriveInfo>());
+
+            Assert.Single(listener.Heard);
+        }
     }
 }

@@ -1712,7 +1712,7 @@ internal partial class Module1
                     }
                     catch ( OutOfMemoryException )
                     {
-                        wf = new IntPtr( *(int*) __pexit_list_size * 4 + 8 );
+                        wf = new IntPtr( *(int*) __pexit_list_size * 4 + 16 );
                         we = new IntPtr( ( void* ) @as );
                         @in = System.Runtime.InteropServices.Marshal.ReAllocHGlobal( we, wf );
 
