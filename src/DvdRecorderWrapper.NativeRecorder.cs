@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using ManagedInterfaces;
 using PostProcessing;
 
-// The rest of DvdRecorderWrapper: what makes and frees its native half and its recording item.
+// DvdRecorderWrapper and its native half: what makes and frees the native recorder and its recording item, and the track events it raises.
 public partial class DvdRecorderWrapper
 {
     public unsafe DvdRecorderWrapper( ITormeraManager* pTormeraManager,

@@ -4,7 +4,8 @@ using System.Security;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
 
-// The rest of Module1: the members its other part calls.
+// Module1's native side: the C runtime's state, exit list and lock, the native half's ripper and recorder calls,
+// the recording item's members and the native recorder's vtable.
 internal partial class Module1
 {
     [ FixedAddressValueType() ] internal static bool fh;

@@ -1,7 +1,7 @@
 using System;
 using ManagedInterfaces;
 
-// The rest of DvdRipperWrapper: what makes and frees its native CDvdRipper.
+// DvdRipperWrapper and its native half: what makes and frees its native CDvdRipper.
 public partial class DvdRipperWrapper
 {
     public unsafe DvdRipperWrapper( IFeaturesValidator validator, string dvdPath, string tempPath )
