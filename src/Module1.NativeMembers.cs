@@ -73,7 +73,7 @@ internal partial class Module1
 
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
-    internal static extern unsafe void qt( ModuleSupport.LanguageSupport* p0 );
+    internal static extern unsafe void qt( CrtImplementationDetails.LanguageSupport* p0 );
 
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]

@@ -11,7 +11,6 @@ using System.Runtime.Versioning;
 using Microsoft.Win32.SafeHandles;
 using ManagedInterfaces;
 using AudialsItems;
-using CrtImplementationDetails = ModuleSupport;
 using MediaManager;
 using MediaManager.Tagging;
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace ModuleSupport
+namespace CrtImplementationDetails
 {
     [Serializable]
     internal class ModuleLoadException : Exception

@@ -15,7 +15,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Contexts;
 using System.Security.Policy;
 
-namespace ModuleSupport
+namespace CrtImplementationDetails
 {
     [Serializable]
     internal class ModuleLoadExceptionHandlerException : ModuleLoadException

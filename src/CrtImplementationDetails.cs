@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace ModuleSupport
+namespace CrtImplementationDetails
 {
     internal enum Progress
     {
