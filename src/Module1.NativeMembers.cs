@@ -200,7 +200,7 @@ internal partial class Module1
         nb( ( std._Container_base0_* ) t, ( std._Container_base0_* ) A_0 );
     }
 
-    internal static unsafe void oj( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnBeginTrackProgress( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnBeginTrackProgress();
     }
@@ -229,10 +229,12 @@ internal partial class Module1
     // CUnmanagedDvdRecorder's virtual functions, in the order of its vtable, through which the engine calls them.
     internal static readonly unsafe Delegate[] CUnmanagedDvdRecorderVirtuals = new Delegate[]
     {
-        new RecorderSessionEvent( nz ), new RecorderEvent( oa ), new RecorderEvent( ob ),
-        new RecorderStopEvent( oc ), new RecorderEvent( od ), new RecorderFinishEvent( oe ),
-        new RecorderEvent( of ), new RecorderEvent( og ), new RecorderEvent( oj ),
-        new RecorderFinishEvent( ok ), new RecorderEvent( om ), new RecorderJobResultEvent( oo )
+        new RecorderSessionEvent( OnBeginSession ), new RecorderEvent( OnEndSession ),
+        new RecorderEvent( OnStartConfiguration ), new RecorderStopEvent( OnStopConfiguration ),
+        new RecorderEvent( OnStartRecording ), new RecorderFinishEvent( OnFinishedRecording ),
+        new RecorderEvent( OnStartPostProcessing ), new RecorderEvent( OnFinishedPostProcessing ),
+        new RecorderEvent( OnBeginTrackProgress ), new RecorderFinishEvent( OnEndTrackProgress ),
+        new RecorderEvent( OnResetTrackStatus ), new RecorderJobResultEvent( OnSetJobResult )
     };
 
     [ FixedAddressValueType() ] internal static unsafe IntPtr* CUnmanagedDvdRecorderVtable;

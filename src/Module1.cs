@@ -1036,64 +1036,64 @@ internal partial class Module1
         _atexit_m( ( delegate*<void> )( &nn ) );
     }
 
-    internal static unsafe void nz( CUnmanagedDvdRecorder* t, int sessionId )
+    internal static unsafe void OnBeginSession( CUnmanagedDvdRecorder* t, int sessionId )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnBeginSession( sessionId );
     }
 
-    internal static unsafe void oa( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnEndSession( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnEndSession();
     }
 
-    internal static unsafe void ob( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnStartConfiguration( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnStartConfiguration();
     }
 
-    internal static unsafe void oc( CUnmanagedDvdRecorder* t,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled )
+    internal static unsafe void OnStopConfiguration( CUnmanagedDvdRecorder* t,
+                                                     [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnStopConfiguration( wasCanceled );
     }
 
-    internal static unsafe void od( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnStartRecording( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnStartRecording();
     }
 
-    internal static unsafe void oe( CUnmanagedDvdRecorder* t,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool isDamaged )
+    internal static unsafe void OnFinishedRecording( CUnmanagedDvdRecorder* t,
+                                                     [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled,
+                                                     [ MarshalAs( UnmanagedType.U1 ) ] bool isDamaged )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnFinishedRecording( wasCanceled,
-                                                                                    isDamaged );
+                                                                                     isDamaged );
     }
 
-    internal static unsafe void of( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnStartPostProcessing( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnStartPostProcessing();
     }
 
-    internal static unsafe void og( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnFinishedPostProcessing( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnFinishedPostProcessing();
     }
 
-    internal static unsafe void ok( CUnmanagedDvdRecorder* t,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool isDamaged )
+    internal static unsafe void OnEndTrackProgress( CUnmanagedDvdRecorder* t,
+                                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCanceled,
+                                                    [ MarshalAs( UnmanagedType.U1 ) ] bool isDamaged )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnEndTrackProgress( wasCanceled, isDamaged );
     }
 
-    internal static unsafe void om( CUnmanagedDvdRecorder* t )
+    internal static unsafe void OnResetTrackStatus( CUnmanagedDvdRecorder* t )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnResetTrackStatus();
     }
 
-    internal static unsafe void oo( CUnmanagedDvdRecorder* t,
-                                    IPostProcessingQueue.PPInputFile* fileInfo )
+    internal static unsafe void OnSetJobResult( CUnmanagedDvdRecorder* t,
+                                                IPostProcessingQueue.PPInputFile* fileInfo )
     {
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnSetJobResult( fileInfo );
     }
