@@ -29,7 +29,7 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     public virtual unsafe bool IsAvailable()
     {
         bool result;
-        bool num = Module1.nt(m_pDvdRecorder);
+        bool num = Module1.IsAvailable(m_pDvdRecorder);
         GC.KeepAlive(this);
         result = num;
         return result;
@@ -39,7 +39,7 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     public virtual unsafe bool Stop([MarshalAs(UnmanagedType.U1)] bool cancel)
     {
         bool result;
-        bool num = Module1.nv(m_pDvdRecorder, cancel);
+        bool num = Module1.Stop(m_pDvdRecorder, cancel);
         GC.KeepAlive(this);
         result = num;
         return result;
@@ -49,7 +49,7 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     public virtual unsafe bool IsRunning()
     {
         bool result;
-        bool num = Module1.nw(m_pDvdRecorder);
+        bool num = Module1.IsRunning(m_pDvdRecorder);
         GC.KeepAlive(this);
         result = num;
         return result;
@@ -59,7 +59,7 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     public virtual unsafe bool WasCanceled()
     {
         bool result;
-        bool num = Module1.nx(m_pDvdRecorder);
+        bool num = Module1.WasCanceled(m_pDvdRecorder);
         GC.KeepAlive(this);
         result = num;
         return result;
@@ -75,7 +75,7 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     public virtual unsafe double GetProgressInPercent()
     {
         double result;
-        double num = Module1.ny(m_pDvdRecorder);
+        double num = Module1.GetProgressInPercent(m_pDvdRecorder);
         GC.KeepAlive(this);
         result = num;
         return result;
@@ -137,13 +137,13 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
 
     public unsafe void OnResetTrackStatus()
     {
-        Module1.lz((CUnmanagedDvdRecorderJob*)m_pDvdRecorderTormeraItem);
+        Module1.ResetTrackStatus((CUnmanagedDvdRecorderJob*)m_pDvdRecorderTormeraItem);
         GC.KeepAlive(this);
     }
 
     public unsafe void OnSetJobResult(IPostProcessingQueue.PPInputFile* fileInfo)
     {
-        Module1.ma((CUnmanagedDvdRecorderJob*)m_pDvdRecorderTormeraItem, fileInfo);
+        Module1.SetJobResult((CUnmanagedDvdRecorderJob*)m_pDvdRecorderTormeraItem, fileInfo);
         GC.KeepAlive(this);
     }
 

@@ -26,7 +26,7 @@ public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
     {
         if (m_pJob != null)
         {
-            Module1.pd(m_pJob, wasCancelled);
+            Module1.Stop(m_pJob, wasCancelled);
         }
         GC.KeepAlive(this);
     }
@@ -35,7 +35,7 @@ public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
     {
         if (m_pJob != null)
         {
-            Module1.pe(m_pJob, percentDone);
+            Module1.UpdateProgress(m_pJob, percentDone);
         }
         GC.KeepAlive(this);
     }

@@ -22,7 +22,7 @@ public partial class DvdRipperWrapper : IManagedDvdRipper, IDisposable
 
     public virtual unsafe uint GetChapterDuration(int title, int chapter)
     {
-        uint num = Module1.vd(m_pDvdRipper, title, chapter);
+        uint num = Module1.GetChapterDuration(m_pDvdRipper, title, chapter);
         GC.KeepAlive(this);
         uint result = num;
         return result;

@@ -139,30 +139,30 @@ internal partial class Module1
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     [ return: MarshalAs( UnmanagedType.U1 ) ]
-    internal static extern unsafe bool nt( CUnmanagedDvdRecorder* p0 );
+    internal static extern unsafe bool IsAvailable( CUnmanagedDvdRecorder* p0 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     [ return: MarshalAs( UnmanagedType.U1 ) ]
-    internal static extern unsafe bool nv( CUnmanagedDvdRecorder* p0, [ MarshalAs( UnmanagedType.U1 ) ] bool p1 );
+    internal static extern unsafe bool Stop( CUnmanagedDvdRecorder* p0, [ MarshalAs( UnmanagedType.U1 ) ] bool p1 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     [ return: MarshalAs( UnmanagedType.U1 ) ]
-    internal static extern unsafe bool nw( CUnmanagedDvdRecorder* p0 );
+    internal static extern unsafe bool IsRunning( CUnmanagedDvdRecorder* p0 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
     [ return: MarshalAs( UnmanagedType.U1 ) ]
-    internal static extern unsafe bool nx( CUnmanagedDvdRecorder* p0 );
+    internal static extern unsafe bool WasCanceled( CUnmanagedDvdRecorder* p0 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
     [ SuppressUnmanagedCodeSecurity() ]
-    internal static extern unsafe double ny( CUnmanagedDvdRecorder* p0 );
+    internal static extern unsafe double GetProgressInPercent( CUnmanagedDvdRecorder* p0 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged ) ]
@@ -171,15 +171,15 @@ internal partial class Module1
                                                             CUnmanagedDvdRecorder* p1,
                                                             CDvdRecorderTormeraItem* p2 );
 
-    internal static unsafe void lz( CUnmanagedDvdRecorderJob* t )
+    internal static unsafe void ResetTrackStatus( CUnmanagedDvdRecorderJob* t )
     {
-        lw( t, 0 );
+        SetRecordedDuration( t, 0 );
         *(sbyte*) ( ( nint ) t + 40 ) = 0;
-        md( t, false );
+        SetFinished( t, false );
     }
 
-    internal static unsafe void ma( CUnmanagedDvdRecorderJob* t,
-                                    IPostProcessingQueue.PPInputFile* jobResult )
+    internal static unsafe void SetJobResult( CUnmanagedDvdRecorderJob* t,
+                                              IPostProcessingQueue.PPInputFile* jobResult )
     {
         mb( ( IPostProcessingQueue.PPInputFile* ) ( ( nint ) t + 48 ), jobResult );
     }
@@ -205,8 +205,8 @@ internal partial class Module1
         op( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) ).OnBeginTrackProgress();
     }
 
-    internal static unsafe void pd( CUnmanagedDvdRipperJob* t,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool wasCancelled )
+    internal static unsafe void Stop( CUnmanagedDvdRipperJob* t,
+                                      [ MarshalAs( UnmanagedType.U1 ) ] bool wasCancelled )
     {
         *(sbyte*) ( ( nint ) t + 40 ) = 1;
         *(bool*) ( ( nint ) t + 41 ) = wasCancelled;

@@ -235,7 +235,7 @@ internal partial class Module1
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
     [ SuppressUnmanagedCodeSecurity() ]
-    internal static extern unsafe uint vd( RSDvdRipper.CDvdRipper* p0, int p1, int p2 );
+    internal static extern unsafe uint GetChapterDuration( RSDvdRipper.CDvdRipper* p0, int p1, int p2 );
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
     [ MethodImpl( MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig ) ]
@@ -606,8 +606,8 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void lw( CUnmanagedDvdRecorderJob* t,
-                                    int recordedDuration )
+    internal static unsafe void SetRecordedDuration( CUnmanagedDvdRecorderJob* t,
+                                                     int recordedDuration )
     {
         *(int*) ( ( nint ) t + 28 ) = recordedDuration;
     }
@@ -739,14 +739,14 @@ internal partial class Module1
         return by;
     }
 
-    internal static unsafe void md( CUnmanagedDvdRecorderJob* t,
-                                    [ MarshalAs( UnmanagedType.U1 ) ] bool isFinished )
+    internal static unsafe void SetFinished( CUnmanagedDvdRecorderJob* t,
+                                             [ MarshalAs( UnmanagedType.U1 ) ] bool isFinished )
     {
         *(bool*) ( ( nint ) t + 41 ) = isFinished;
     }
 
-    internal static unsafe void mf( CUnmanagedDvdRecorderJob* t,
-                                    IPostProcessingQueue.PPInputFile* jobResult )
+    internal static unsafe void GetJobResult( CUnmanagedDvdRecorderJob* t,
+                                              IPostProcessingQueue.PPInputFile* jobResult )
     {
         mb( jobResult, ( IPostProcessingQueue.PPInputFile* ) ( ( nint ) t + 48 ) );
     }
@@ -774,7 +774,7 @@ internal partial class Module1
 
     internal static unsafe void mj( CUnmanagedDvdRecorderJob* t )
     {
-        md( t, true );
+        SetFinished( t, true );
     }
 
     internal static unsafe void mn( std.vector* t )
@@ -1135,7 +1135,7 @@ internal partial class Module1
         return @as;
     }
 
-    internal static unsafe void pe( CUnmanagedDvdRipperJob* t, int percentDone )
+    internal static unsafe void UpdateProgress( CUnmanagedDvdRipperJob* t, int percentDone )
     {
         *(int*) ( ( nint ) t + 36 ) = percentDone;
     }

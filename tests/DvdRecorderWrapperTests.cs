@@ -76,7 +76,7 @@ public unsafe class DvdRecorderWrapperTests : IDisposable
         IntPtr readBack = TormeraManager.NewJobResult("");
 
         manager.Raise(Event.SetJobResult, p: stored);
-        Module1.mf((CUnmanagedDvdRecorderJob*)manager.RecordingItem, (IPostProcessingQueue.PPInputFile*)readBack);
+        Module1.GetJobResult((CUnmanagedDvdRecorderJob*)manager.RecordingItem, (IPostProcessingQueue.PPInputFile*)readBack);
 
         Assert.Equal("recordings/track 1.vob", TormeraManager.JobResultPath(readBack));
     }
@@ -85,7 +85,7 @@ public unsafe class DvdRecorderWrapperTests : IDisposable
     public void ResettingTheTrackStatusClearsTheItemsTrack()
     {
         var item = (CUnmanagedDvdRecorderJob*)manager.RecordingItem;
-        Module1.lw(item, 5000);
+        Module1.SetRecordedDuration(item, 5000);
         Module1.mg(item);
         Module1.mj(item);
 

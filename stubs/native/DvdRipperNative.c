@@ -100,7 +100,7 @@ static uint32_t milliseconds(const dvd_time_t *time)
 }
 
 /* A chapter's duration in milliseconds; title and chapter count from 1. 0 when not there. */
-uint32_t vd(CDvdRipper *t, int title, int chapter)
+uint32_t GetChapterDuration(CDvdRipper *t, int title, int chapter)
 {
     uint32_t duration = 0;
     char *path = utf8(uq(&t->dvdPath));
@@ -165,12 +165,12 @@ void RegisterDvdRecorder(TormeraManager *m, CUnmanagedDvdRecorder *recorder, voi
     if (recorder) recorder->manager = m;
 }
 
-_Bool nt(CUnmanagedDvdRecorder *t) { return t->manager != NULL; }
-_Bool nw(CUnmanagedDvdRecorder *t) { return t->manager->running; }
-_Bool nx(CUnmanagedDvdRecorder *t) { return t->manager->canceled; }
-double ny(CUnmanagedDvdRecorder *t) { return t->manager->progress; }
+_Bool IsAvailable(CUnmanagedDvdRecorder *t) { return t->manager != NULL; }
+_Bool IsRunning(CUnmanagedDvdRecorder *t) { return t->manager->running; }
+_Bool WasCanceled(CUnmanagedDvdRecorder *t) { return t->manager->canceled; }
+double GetProgressInPercent(CUnmanagedDvdRecorder *t) { return t->manager->progress; }
 
-_Bool nv(CUnmanagedDvdRecorder *t, _Bool cancel)
+_Bool Stop(CUnmanagedDvdRecorder *t, _Bool cancel)
 {
     TormeraManager *m = t->manager;
     _Bool wasRunning = m->running;
