@@ -15,10 +15,7 @@ public class DvdRecorderJob : PostProcessing.PPQJob, System.IDisposable
 
     public unsafe override IntPtr GetUnmanagedJob()
     {
-        IntPtr result;
-        IntPtr intPtr = new IntPtr((void*)m_pJob);
-        result = intPtr;
-        return result;
+        return new IntPtr(m_pJob);
     }
 
     protected virtual void Dispose(bool A_0)

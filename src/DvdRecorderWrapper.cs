@@ -28,56 +28,45 @@ public partial class DvdRecorderWrapper : IDvdRecorder, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public virtual unsafe bool IsAvailable()
     {
-        bool result;
-        bool num = Module1.IsAvailable(m_pDvdRecorder);
+        bool result = Module1.IsAvailable(m_pDvdRecorder);
         GC.KeepAlive(this);
-        result = num;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public virtual unsafe bool Stop([MarshalAs(UnmanagedType.U1)] bool cancel)
     {
-        bool result;
-        bool num = Module1.Stop(m_pDvdRecorder, cancel);
+        bool result = Module1.Stop(m_pDvdRecorder, cancel);
         GC.KeepAlive(this);
-        result = num;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public virtual unsafe bool IsRunning()
     {
-        bool result;
-        bool num = Module1.IsRunning(m_pDvdRecorder);
+        bool result = Module1.IsRunning(m_pDvdRecorder);
         GC.KeepAlive(this);
-        result = num;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public virtual unsafe bool WasCanceled()
     {
-        bool result;
-        bool num = Module1.WasCanceled(m_pDvdRecorder);
+        bool result = Module1.WasCanceled(m_pDvdRecorder);
         GC.KeepAlive(this);
-        result = num;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public virtual bool IsTrackInProgress()
     {
-        bool result = m_isTrackInProgress;
-        return result;
+        return m_isTrackInProgress;
     }
 
     public virtual unsafe double GetProgressInPercent()
     {
-        double result;
-        double num = Module1.GetProgressInPercent(m_pDvdRecorder);
+        double result = Module1.GetProgressInPercent(m_pDvdRecorder);
         GC.KeepAlive(this);
-        result = num;
         return result;
     }
 

@@ -16,10 +16,7 @@ public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
 
     public unsafe override IntPtr GetUnmanagedJob()
     {
-        IntPtr result;
-        IntPtr intPtr = new IntPtr((void*)m_pJob);
-        result = intPtr;
-        return result;
+        return new IntPtr(m_pJob);
     }
 
     public unsafe void Stop([MarshalAs(UnmanagedType.U1)] bool wasCancelled)

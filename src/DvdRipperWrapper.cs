@@ -22,9 +22,8 @@ public partial class DvdRipperWrapper : IManagedDvdRipper, IDisposable
 
     public virtual unsafe uint GetChapterDuration(int title, int chapter)
     {
-        uint num = Module1.GetChapterDuration(m_pDvdRipper, title, chapter);
+        uint result = Module1.GetChapterDuration(m_pDvdRipper, title, chapter);
         GC.KeepAlive(this);
-        uint result = num;
         return result;
     }
 

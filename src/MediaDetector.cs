@@ -62,28 +62,22 @@ public class MediaDetector : IMediaDetector, IDisposable
 
     private void VirtualDestructor()
     {
-        ((IDisposable)this).Dispose();
+        Dispose();
     }
 
     public static IList<DriveInfo> getInsertedMediaList(DriveType driveType)
     {
-        IList<DriveInfo> list = null;
-        DriveInfo[] array = null;
-        DriveInfo[] array2 = null;
-        DriveInfo driveInfo = null;
-        list = new List<DriveInfo>();
-        array = DriveInfo.GetDrives();
-        array2 = array;
-        for (int i = 0; i < array2.Length; i++)
+        IList<DriveInfo> list = new List<DriveInfo>();
+        DriveInfo[] array = DriveInfo.GetDrives();
+        for (int i = 0; i < array.Length; i++)
         {
-            driveInfo = array2[i];
+            DriveInfo driveInfo = array[i];
             if (driveInfo.DriveType == driveType && driveInfo.IsReady)
             {
                 list.Add(driveInfo);
             }
         }
-        IList<DriveInfo> result = list;
-        return result;
+        return list;
     }
 
     public virtual void addListener(IMediaDetectorListener listener)
