@@ -882,11 +882,6 @@ internal partial class Module1
         void* by;
         std._List_node* @do;
 
-        uint @if;
-        bool @in = true;
-
-        @if = 357913941u;
-
         if ( _Count > 357913941 )
         {
             lg();
@@ -922,7 +917,7 @@ internal partial class Module1
         }
         else
         {
-            std._List_node* @as, by, @do, @if;
+            std._List_node* @as, by, @do;
             std._List_node** @in, @is;
             std._List_node* on;
             std._List_node** @or;
@@ -1017,7 +1012,6 @@ internal partial class Module1
         uint t, @as;
         uint* by = ( uint* ) *(int*) _Ptr;
         @as = ( uint ) ( *(int*) ( ( nint ) by + -4 ) );
-        uint @do = 4;
         t = ( uint ) ( *(int*) _Ptr ) - @as;
 
         if ( t >= 4u && ( t <= 35u ) )
@@ -1669,8 +1663,6 @@ internal partial class Module1
                 if ( ( uint ) ( *(int*) __pexit_list_size - 1 ) < ( ( uint ) wc >> 2 ) )
                 {
                     nint we, wf, wg, wh;
-                    System.IntPtr wi;
-                    nint wj;
 
                     try
                     {
@@ -1689,9 +1681,7 @@ internal partial class Module1
                         wg = new IntPtr( ( void* ) @as );
                         on = System.Runtime.InteropServices.Marshal.ReAllocHGlobal( wg, wh );
 
-                        System.IntPtr wk;
-                        nint wl = on;
-                        wk = on;
+                        System.IntPtr wk = on;
 
                         by = ( delegate*<void>* ) ( ( nint ) wk.ToPointer() + wc );
                         @as = ( delegate*<void>* ) wk.ToPointer();
@@ -1715,8 +1705,7 @@ internal partial class Module1
                         we = new IntPtr( ( void* ) @as );
                         @in = System.Runtime.InteropServices.Marshal.ReAllocHGlobal( we, wf );
 
-                        wj = @in;
-                        System.IntPtr wi2 = ( System.IntPtr ) @in;
+                        System.IntPtr wi2 = @in;
                         by = ( delegate*<void>* ) ( ( (nint)wi2.ToPointer() ) - ( nint ) @as + ( nint ) by );
                         @as = ( delegate*<void>* ) wi2.ToPointer();
 
