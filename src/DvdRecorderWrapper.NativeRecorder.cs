@@ -3,55 +3,55 @@ using System.Runtime.InteropServices;
 using ManagedInterfaces;
 using PostProcessing;
 
-// DvdRecorderWrapper and its native half: what makes and frees the native recorder and its recording item, and the track events it raises.
+// DvdRecorderWrapper's native half: what makes and frees its native recorder and recording item, and the track events it raises.
 public partial class DvdRecorderWrapper
 {
     public unsafe DvdRecorderWrapper( ITormeraManager* pTormeraManager,
                                       IFeaturesValidator featuresValidator,
                                       IPostProcessing postProcessing )
     {
-        CUnmanagedDvdRecorder* t;
-        CDvdRecorderTormeraItem* @as;
-        nint by;
+        CUnmanagedDvdRecorder* recorder;
+        CDvdRecorderTormeraItem* item;
+        nint handle;
 
         m_pTormeraManager = pTormeraManager;
         m_featuresValidator = featuresValidator;
         m_postProcessing = postProcessing;
         m_listeners = new DvdRecorderListeners();
 
-        t = ( CUnmanagedDvdRecorder* ) Module1.@new( 24u );
-        *(IntPtr**) t = Module1.GetCUnmanagedDvdRecorderVtable();
-        by = ( nint ) GCHandle.Alloc( this );
-        *(int*) ( ( nint ) t + 8 ) = ( int ) by;
-        m_pDvdRecorder = t;
+        recorder = ( CUnmanagedDvdRecorder* ) Module1.@new( ( uint ) sizeof( CUnmanagedDvdRecorder ) );
+        *(IntPtr**) recorder = Module1.GetCUnmanagedDvdRecorderVtable();
+        handle = ( nint ) GCHandle.Alloc( this );
+        *(int*) ( ( nint ) recorder + 8 ) = ( int ) handle;
+        m_pDvdRecorder = recorder;
 
-        @as = ( CDvdRecorderTormeraItem* ) Module1.@new( 320u );
-        Module1.mt( ( gcroot_Object* ) ( ( nint ) @as + 48 + 52 ) );
-        Module1.mr( ( gcroot_String* ) ( ( nint ) @as + 48 + 204 ) );
-        Module1.mp( ( gcroot_TagsCollection* ) ( ( nint ) @as + 48 + 208 ) );
-        m_pDvdRecorderTormeraItem = @as;
+        item = ( CDvdRecorderTormeraItem* ) Module1.@new( ( uint ) sizeof( CDvdRecorderTormeraItem ) );
+        Module1.mt( ( gcroot_Object* ) ( ( nint ) item + 48 + 52 ) );
+        Module1.mr( ( gcroot_String* ) ( ( nint ) item + 48 + 204 ) );
+        Module1.mp( ( gcroot_TagsCollection* ) ( ( nint ) item + 48 + 208 ) );
+        m_pDvdRecorderTormeraItem = item;
 
-        Module1.RegisterDvdRecorder( pTormeraManager, t, @as );
+        Module1.RegisterDvdRecorder( pTormeraManager, recorder, item );
     }
 
     private unsafe void Destructor()
     {
-        CUnmanagedDvdRecorder* t = m_pDvdRecorder;
-        CDvdRecorderTormeraItem* @as = m_pDvdRecorderTormeraItem;
+        CUnmanagedDvdRecorder* recorder = m_pDvdRecorder;
+        CDvdRecorderTormeraItem* item = m_pDvdRecorderTormeraItem;
 
-        if ( t != null )
+        if ( recorder != null )
         {
             Module1.RegisterDvdRecorder( m_pTormeraManager, null, null );
-            Module1.oq( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) t + 8 ) );
-            Module1.free( t );
+            Module1.oq( ( gcroot_DvdRecorderWrapper* ) ( ( nint ) recorder + 8 ) );
+            Module1.free( recorder );
             m_pDvdRecorder = null;
-            Module1.lu( ( CUnmanagedDvdRecorderJob* ) @as );
-            Module1.ms( ( gcroot_Object* ) ( ( nint ) @as + 48 + 52 ) );
-            Module1.mq( ( gcroot_String* ) ( ( nint ) @as + 48 + 204 ) );
-            Module1.mo( ( gcroot_TagsCollection* ) ( ( nint ) @as + 48 + 208 ) );
-            Module1.free( @as );
+            Module1.lu( ( CUnmanagedDvdRecorderJob* ) item );
+            Module1.ms( ( gcroot_Object* ) ( ( nint ) item + 48 + 52 ) );
+            Module1.mq( ( gcroot_String* ) ( ( nint ) item + 48 + 204 ) );
+            Module1.mo( ( gcroot_TagsCollection* ) ( ( nint ) item + 48 + 208 ) );
+            Module1.free( item );
             m_pDvdRecorderTormeraItem = null;
-        ; }
+        }
     }
 
     public void OnBeginTrackProgress()

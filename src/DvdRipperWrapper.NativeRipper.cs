@@ -1,46 +1,46 @@
 using System;
 using ManagedInterfaces;
 
-// DvdRipperWrapper and its native half: what makes and frees its native CDvdRipper.
+// DvdRipperWrapper's native half: what makes and frees its native CDvdRipper.
 public partial class DvdRipperWrapper
 {
     public unsafe DvdRipperWrapper( IFeaturesValidator validator, string dvdPath, string tempPath )
     {
-        ATL.CStringW @as, by;
-        RSDvdRipper.CDvdRipper* @do;
+        ATL.CStringW dvdPathString, tempPathString;
+        RSDvdRipper.CDvdRipper* ripper;
 
         featuresValidator = validator;
 
-        fixed ( char* @if = dvdPath )
+        fixed ( char* dvdPathChars = dvdPath )
         {
-            Module1.uh( &@as, @if );
+            Module1.uh( &dvdPathString, dvdPathChars );
         }
 
-        fixed ( char* @in = tempPath )
+        fixed ( char* tempPathChars = tempPath )
         {
-            Module1.uh( &by, @in );
+            Module1.uh( &tempPathString, tempPathChars );
         }
 
-        @do = ( RSDvdRipper.CDvdRipper* ) Module1.@new( 4u );
+        ripper = ( RSDvdRipper.CDvdRipper* ) Module1.@new( ( uint ) sizeof( RSDvdRipper.CDvdRipper ) );
 
-        if ( @do != null )
+        if ( ripper != null )
         {
-            m_pDvdRipper = Module1.ve( @do, &@as, &by );
-        ; }
+            m_pDvdRipper = Module1.ve( ripper, &dvdPathString, &tempPathString );
+        }
 
-        Module1.um( &by );
-        Module1.um( &@as );
+        Module1.um( &tempPathString );
+        Module1.um( &dvdPathString );
     }
 
     private unsafe void Destructor()
     {
-        RSDvdRipper.CDvdRipper* t = m_pDvdRipper;
+        RSDvdRipper.CDvdRipper* ripper = m_pDvdRipper;
 
-        if ( t != null )
+        if ( ripper != null )
         {
-            Module1.vg( t );
-            Module1.free( t );
+            Module1.vg( ripper );
+            Module1.free( ripper );
             m_pDvdRipper = null;
-        ; }
+        }
     }
 }
