@@ -18,11 +18,11 @@ internal partial class Module1
 
     [ FixedAddressValueType() ] internal static int fi;
 
-    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* fy;
+    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* __onexitbegin_m;
 
-    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* gc;
+    [ FixedAddressValueType() ] internal static unsafe delegate*<void>* __onexitend_m;
 
-    [ FixedAddressValueType() ] internal static uint fz;
+    [ FixedAddressValueType() ] internal static uint __exit_list_size;
 
     [ FixedAddressValueType() ] internal static uint __scrt_native_dllmain_reason;
 
@@ -94,10 +94,10 @@ internal partial class Module1
     [ SecurityCritical() ]
     internal static unsafe int _atexit_m( delegate*<void> func )
     {
-        fixed ( uint* @as = &fz )
-        fixed ( delegate*<void>** by = &gc, @do = &fy )
+        fixed ( uint* pexit_list_size = &__exit_list_size )
+        fixed ( delegate*<void>** ponexitend = &__onexitend_m, ponexitbegin = &__onexitbegin_m )
         {
-            return _atexit_helper( func, @as, by, @do );
+            return _atexit_helper( func, pexit_list_size, ponexitend, ponexitbegin );
         }
     }
 
@@ -112,22 +112,22 @@ internal partial class Module1
     [ SecurityCritical() ]
     internal static object rg()
     {
-        ValueType t = rd();
+        ValueType handle = rd();
 
-        return t == null ? null : ( ( GCHandle ) t ).Target;
+        return handle == null ? null : ( ( GCHandle ) handle ).Target;
     }
 
     [ DebuggerStepThrough() ]
     [ SecurityCritical() ]
     internal static unsafe void rh()
     {
-        ValueType t = rd();
+        ValueType handle = rd();
 
-        if ( t != null )
+        if ( handle != null )
         {
-            ( ( GCHandle ) t ).Free();
+            ( ( GCHandle ) handle ).Free();
             ga = null;
-        ; }
+        }
     }
 
     [ DllImport( "DvdRipperNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall ) ]
@@ -243,15 +243,15 @@ internal partial class Module1
     {
         if ( CUnmanagedDvdRecorderVtable == null )
         {
-            IntPtr* t = ( IntPtr* ) @new( ( uint ) ( CUnmanagedDvdRecorderVirtuals.Length * IntPtr.Size ) );
+            IntPtr* vtable = ( IntPtr* ) @new( ( uint ) ( CUnmanagedDvdRecorderVirtuals.Length * IntPtr.Size ) );
 
-            for ( int @as = 0; @as < CUnmanagedDvdRecorderVirtuals.Length; @as = @as + 1 )
+            for ( int i = 0; i < CUnmanagedDvdRecorderVirtuals.Length; i = i + 1 )
             {
-                t[ @as ] = Marshal.GetFunctionPointerForDelegate( CUnmanagedDvdRecorderVirtuals[ @as ] );
+                vtable[ i ] = Marshal.GetFunctionPointerForDelegate( CUnmanagedDvdRecorderVirtuals[ i ] );
             }
 
-            CUnmanagedDvdRecorderVtable = t;
-        ; }
+            CUnmanagedDvdRecorderVtable = vtable;
+        }
 
         return CUnmanagedDvdRecorderVtable;
     }

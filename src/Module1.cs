@@ -1746,9 +1746,9 @@ internal partial class Module1
         if ( rp() == t )
         {
             System.IntPtr by = System.Runtime.InteropServices.Marshal.AllocHGlobal( 128 );
-            fy = ( delegate*<void>* ) EncodePointer( by.ToPointer() );
-            gc = fy;
-            fz = 32u;
+            __onexitbegin_m = ( delegate*<void>* ) EncodePointer( by.ToPointer() );
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             @as = 1;
         ; }
 
