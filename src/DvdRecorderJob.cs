@@ -18,9 +18,9 @@ public class DvdRecorderJob : PostProcessing.PPQJob, System.IDisposable
         return new IntPtr(m_pJob);
     }
 
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             Destructor();
         }

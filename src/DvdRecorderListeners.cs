@@ -211,9 +211,9 @@ public class DvdRecorderListeners : IDisposable
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             Destructor();
         }

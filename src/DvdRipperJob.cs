@@ -37,9 +37,9 @@ public class DvdRipperJob : PostProcessing.PPQJob, IDisposable
         GC.KeepAlive(this);
     }
 
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             Destructor();
         }

@@ -91,9 +91,9 @@ public class MediaDetector : IMediaDetector, IDisposable
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             Destructor();
         }

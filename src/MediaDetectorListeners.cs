@@ -75,9 +75,9 @@ public class MediaDetectorListeners : IDisposable
         }
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             Destructor();
         }
