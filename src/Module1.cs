@@ -411,7 +411,7 @@ internal partial class Module1
         else
         {
             by = 0;
-        ; }
+        }
 
         bool @as = by != 0;
 
@@ -435,14 +435,14 @@ internal partial class Module1
             else
             {
                 by = 1;
-            ; }
+            }
 
             @as = by != 0;
         }
         else
         {
             @as = false;
-        ; }
+        }
 
         return @as;
     }
@@ -463,14 +463,14 @@ internal partial class Module1
             else
             {
                 by = 0;
-            ; }
+            }
 
             @as = by != 0;
         }
         else
         {
             @as = true;
-        ; }
+        }
 
         return @as;
     }
@@ -902,7 +902,7 @@ internal partial class Module1
             else
             {
                 by = null;
-            ; }
+            }
         }
 
         @do = ( std._List_node* ) by;
@@ -938,7 +938,7 @@ internal partial class Module1
                 @as = @in[ 0 ];
                 by = @do;
                 nc( ( std.allocator* ) *(int*) t, by );
-            ; }
+            }
         }
     }
 
@@ -972,7 +972,7 @@ internal partial class Module1
 
             *(int*) ( ( nint ) t + 4 ) = *(int*) ( ( nint ) t + 4 ) - ( int ) @as;
             @do = _Last;
-        ; }
+        }
 
         return @do;
     }
@@ -1162,7 +1162,7 @@ internal partial class Module1
         if ( *(int*) t != 0 )
         {
             InternalDllMain( @as, 1, null );
-        ; }
+        }
 
         return t;
     }
@@ -1172,7 +1172,7 @@ internal partial class Module1
         if ( *(int*) t != 0 )
         {
             InternalDllMain( ( HINSTANCE__* ) *(int*) ( ( nint ) t + 4 ), 0, null );
-        ; }
+        }
     }
 
     internal static unsafe PostRawDllMain*
@@ -1205,7 +1205,7 @@ internal partial class Module1
         if ( *(int*) t != -529697949 )
         {
             return 0;
-        ; }
+        }
 
         *(int*) __current_exception() = ( int ) t;
         int @as = *(int*) ( ( nint ) pExPtrs + 4 );
@@ -1258,7 +1258,7 @@ internal partial class Module1
         case 0:
         case 1:
             return false;
-        ; }
+        }
 
         return true;
     }
@@ -1395,9 +1395,9 @@ internal partial class Module1
                 if ( ( byte ) ( by ? 1 : 0 ) != 0 )
                 {
                     qw();
-                ; }
-            ; }
-        ; }
+                }
+            }
+        }
     }
 
     [ ReliabilityContract( Consistency.WillNotCorruptState, Cer.Success ) ]
@@ -1415,7 +1415,7 @@ internal partial class Module1
             if ( ( byte ) ( by ? 1 : 0 ) != 0 )
             {
                 qw();
-            ; }
+            }
         }
         catch ( System.Exception object0 )
         {
@@ -1473,7 +1473,7 @@ internal partial class Module1
             if ( @as )
             {
                 qy( t, ex0 );
-            ; }
+            }
 
             pv( mx( ( gcroot_String* ) t ), ex0 );
         }
@@ -1482,7 +1482,7 @@ internal partial class Module1
             if ( @as )
             {
                 qy( t, null );
-            ; }
+            }
 
             pv( mx( ( gcroot_String* ) t ), null );
         }
@@ -1509,7 +1509,7 @@ internal partial class Module1
             nint t = new IntPtr( ga );
 
             return ( ValueType ) ( GCHandle.FromIntPtr( t ) );
-        ; }
+        }
 
         return null;
     }
@@ -1537,7 +1537,7 @@ internal partial class Module1
         else
         {
             t = 1;
-        ; }
+        }
 
         bool @as = ( byte ) t != 0;
 
@@ -1552,7 +1552,7 @@ internal partial class Module1
         {
             re( new object() );
             gb = 0;
-        ; }
+        }
 
         gb = gb + 1;
     }
@@ -1566,7 +1566,7 @@ internal partial class Module1
         if ( gb == 0 )
         {
             rh();
-        ; }
+        }
     }
 
     [ DebuggerStepThrough() ]
@@ -1594,7 +1594,7 @@ internal partial class Module1
         {
             rl();
             t = true;
-        ; }
+        }
 
         return t;
     }
@@ -1610,7 +1610,7 @@ internal partial class Module1
         {
             rm();
             t = true;
-        ; }
+        }
 
         return t;
     }
@@ -1650,7 +1650,7 @@ internal partial class Module1
         if ( func == null )
         {
             return -1;
-        ; }
+        }
 
         if ( rn() == t )
         {
@@ -1675,7 +1675,7 @@ internal partial class Module1
                         else
                         {
                             @or = 2048;
-                        ; }
+                        }
 
                         wh = new IntPtr( ( int ) ( @if + @or ) );
                         wg = new IntPtr( ( void* ) @as );
@@ -1695,7 +1695,7 @@ internal partial class Module1
                         else
                         {
                             @is = @do;
-                        ; }
+                        }
 
                         *(int*) __pexit_list_size = ( int ) ( @do + @is );
                     }
@@ -1710,8 +1710,8 @@ internal partial class Module1
                         @as = ( delegate*<void>* ) wi2.ToPointer();
 
                         *(int*) __pexit_list_size = *(int*) __pexit_list_size + 4;
-                    ; }
-                ; }
+                    }
+                }
 
                 *by = func;
                 by = ( delegate*<void>* ) ( ( nint ) by + 4 );
@@ -1725,13 +1725,13 @@ internal partial class Module1
             finally
             {
                 ro();
-            ; }
+            }
 
             if ( wd != null )
             {
                 return 0;
-            ; }
-        ; }
+            }
+        }
 
         return -1;
     }
@@ -1750,7 +1750,7 @@ internal partial class Module1
             __onexitend_m = __onexitbegin_m;
             __exit_list_size = 32u;
             @as = 1;
-        ; }
+        }
 
         return @as;
     }
@@ -1767,7 +1767,7 @@ internal partial class Module1
             __onexitbegin_app_domain = ( delegate*<void>* ) EncodePointer( @as.ToPointer() );
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32u;
-        ; }
+        }
 
         return 1;
     }
