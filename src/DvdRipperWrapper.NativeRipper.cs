@@ -1,4 +1,3 @@
-using System;
 using ManagedInterfaces;
 
 // DvdRipperWrapper's native half: what makes and frees its native CDvdRipper.

@@ -5,13 +5,8 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.Security.Permissions;
-using System.Reflection;
 using System.Threading;
-using System.Runtime.Versioning;
-using Microsoft.Win32.SafeHandles;
-using ManagedInterfaces;
 using AudialsItems;
-using MediaManager;
 using MediaManager.Tagging;
 
 internal partial class Module1 

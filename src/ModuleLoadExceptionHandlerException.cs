@@ -1,19 +1,6 @@
 using System;
-using System.Reflection.Emit;
-using System.Runtime.ConstrainedExecution;
 using System.Runtime.Serialization;
-using System.Diagnostics.SymbolStore;
-using System.Runtime.Versioning;
-using System.Runtime.CompilerServices;
 using System.Security;
-using System.Runtime.Remoting;
-using System.Runtime.ExceptionServices;
-using System.Runtime;
-using System.Runtime.Hosting;
-using System.Runtime.Remoting.Activation;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Contexts;
-using System.Security.Policy;
 
 namespace CrtImplementationDetails
 {
