@@ -25,9 +25,25 @@ public class MediaDetector : IMediaDetector, IDisposable
 
     private void onTimer(object state)
     {
-        IList<DriveInfo> list = getInsertedMediaList(DriveType.CDRom);
-        notifyChanges(m_insertedMedia, list);
-        m_insertedMedia = list;
+        // one check at a time: a tick that comes while the last one still runs is left out
+        if (!System.Threading.Monitor.TryEnter(m_listeners))
+        {
+            return;
+        }
+        try
+        {
+            IList<DriveInfo> list = getInsertedMediaList(DriveType.CDRom);
+            notifyChanges(m_insertedMedia, list);
+            m_insertedMedia = list;
+        }
+        catch (IOException)
+        {
+            // a disc taken out before its label was read: the list stays, the next tick finds it gone
+        }
+        finally
+        {
+            System.Threading.Monitor.Exit(m_listeners);
+        }
     }
 
     internal void notifyChanges(IList<DriveInfo> lastList, IList<DriveInfo> newList)
